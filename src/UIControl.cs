@@ -27,7 +27,7 @@ public class UIControl : MonoBehaviour {
 		// set.
 		if (Application.loadedLevel < 8) {
 			if (Application.loadedLevel >= 4) {
-				if (PlayerPrefs.GetInt("unlock"+Application.loadedLevel)==0)
+				if (PlayerPrefs.GetInt("unlocklv"+Application.loadedLevel)==0)
 				{
 					if (Advertisement.IsReady())
 					{

@@ -10,12 +10,14 @@ public class UIControl : MonoBehaviour {
 	public void home ()
 	{
 		PlayerControl.Instance.interAdControl.showAds ("backtomenu");
+		Time.timeScale = 1;
 		Application.LoadLevel ("menu");
 		AudioControl.Instance.OpenSound ("bt");
 	}
 
 	public void replay()
 	{
+		Time.timeScale = 1;
 		Application.LoadLevel (Application.loadedLevel);
 		AudioControl.Instance.OpenSound ("bt");
 	}

@@ -122,6 +122,7 @@ public class PlayerControl : MonoBehaviour {
 		if (Input.GetKeyDown (KeyCode.Escape) && win.activeInHierarchy == false && _gameOver.activeInHierarchy == false && panelHs.activeInHierarchy == false ) {
 			if (PausePanel.activeInHierarchy == true) {
 				interAdControl.loadAndShowAds ("backtomenu");
+				Time.timeScale = 1;
 				Application.LoadLevel ("menu");
 				AudioControl.Instance.OpenSound ("bt");
 			} else {

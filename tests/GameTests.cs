@@ -161,7 +161,7 @@ public class GameTests
 		Frame(KeyCode.Escape);
 		Assert.Equal((true, 0f, null), (p.PausePanel.activeSelf, Time.timeScale, Application.levelAsked));
 		Frame(KeyCode.Escape);
-		Assert.Equal("menu", Application.levelAsked);
+		Assert.Equal(("menu", 1f), (Application.levelAsked, Time.timeScale));
 	}
 
 	[Theory]
@@ -189,13 +189,15 @@ public class GameTests
 	[Fact]
 	public void HomeAndReplayLoadTheirLevels()
 	{
-		Level(2);
+		PlayerControl p = Level(2);
 		UIControl ui = GameObject.Find("ui").GetComponent<UIControl>();
+		p.gameObject.SendMessage("gdie");
 		ui.home();
-		Assert.Equal("menu", Application.levelAsked);
+		Assert.Equal(("menu", 1f), (Application.levelAsked, Time.timeScale));
 		Assert.Contains("sound bt", log.ToString());
+		p.gameObject.SendMessage("gdie");
 		ui.replay();
-		Assert.Equal("2", Application.levelAsked);
+		Assert.Equal(("2", 1f), (Application.levelAsked, Time.timeScale));
 	}
 
 	[Theory]

@@ -5,7 +5,6 @@ using UnityEngine.Advertisements;
 /// Button handlers for the end-of-level and pause screens.
 /// </summary>
 public class UIControl : MonoBehaviour {
-	static System.Action<ShowResult> dg;
 
 	public void home ()
 	{
